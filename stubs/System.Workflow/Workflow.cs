@@ -237,9 +237,6 @@ namespace System.Workflow.Activities.Rules
                     {
                         case "LessThan": return order < 0;
                         case "LessThanOrEqual": return order <= 0;
-                        case "GreaterThan": return order > 0;
-                        case "GreaterThanOrEqual": return order >= 0;
-                        case "ValueEquality": return order == 0;
                     }
                     break;
             }
@@ -252,7 +249,7 @@ namespace System.Workflow.Runtime
 {
     public sealed class WorkflowRuntime : IDisposable
     {
-        private bool stopped;
+        private volatile bool stopped;
 
         public event EventHandler<WorkflowCompletedEventArgs> WorkflowCompleted;
         public event EventHandler<WorkflowTerminatedEventArgs> WorkflowTerminated;
